@@ -1,0 +1,5 @@
+public enum GameItemType
+{
+	Heart,
+	Weapon
+}
