@@ -29,7 +29,7 @@ namespace UnityEngine
 		{
 			obj.destroyed = true;
 			GameObject gameObject = obj as GameObject;
-			if (!ReferenceEquals(gameObject, null))
+			if (gameObject != null)
 			{
 				GameObject.scene.Remove(gameObject);
 				gameObject.components.ForEach(component => component.destroyed = true);
