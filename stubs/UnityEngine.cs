@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, which is not rebuilt here: only the members that the game's scripts
-// call, plus Host, the engine's part that loads scenes and runs frames. There is no renderer, physics
+// call, plus Host, the engine's part that runs frames and sets serialized fields. There is no renderer, physics
 // or sound device; AudioSource only keeps whether it plays.
 using System;
 using System.Collections;
