@@ -22,6 +22,7 @@ public class GameTests
 	{
 		Host.Clear();
 		PlayerPrefs.DeleteAll();
+		Time.deltaTime = 1f / 64f;
 		TimeTools.nistHost = "127.0.0.1";
 		TimeTools.nistPort = timeServerPort;
 	}
@@ -105,6 +106,13 @@ public class GameTests
 		Assert.Equal(timer.lastGotDateTime.AddSeconds(1).ToString(), PlayerInformation.theLastGotFreeGiftDateTime);
 		Host.Run(1f);
 		Assert.False(timer.canGetGift);
+		// A second claim, 10800 s after the first, with no new fetch.
+		string firstClaim = PlayerInformation.theLastGotFreeGiftDateTime;
+		Time.deltaTime = 1f;
+		Host.Run(10799f);
+		Assert.True(timer.canGetGift);
+		timer.CalculateTheLastGotFreeGiftDateTime();
+		Assert.Equal(DateTime.Parse(firstClaim).AddSeconds(10800).ToString(), PlayerInformation.theLastGotFreeGiftDateTime);
 	}
 
 	[Fact]
