@@ -44,7 +44,7 @@ public class GameCamera : MonoBehaviour
 
 	private void Awake ()
 	{
-		myTransform = base.transform;
+		myTransform = transform;
 	}
 	
 	public void Active ()
@@ -61,10 +61,10 @@ public class GameCamera : MonoBehaviour
 	
 	private void FindPlayer ()
 	{
-		GameObject gameObject = GameObject.FindWithTag("Player");
-		if (gameObject != null)
+		GameObject playerObject = GameObject.FindWithTag("Player");
+		if (playerObject != null)
 		{
-			player = gameObject.transform;
+			player = playerObject.transform;
 			oldPosition = player.position;
 			CancelInvoke("FindPlayer");
 		}
@@ -76,7 +76,7 @@ public class GameCamera : MonoBehaviour
 		{
 			// Leads the car by 0.31 units per km/h along its forward direction, kept at or above
 			// ground.
-			targetPosition = player.position + player.forward * (float)kmh * 0.31f;
+			targetPosition = player.position + player.forward * kmh * 0.31f;
 			targetPosition.y = (targetPosition.y < 0f) ? 0f : targetPosition.y;
 			myTransform.position = Vector3.Lerp(myTransform.position, targetPosition, Time.deltaTime * followSpeed);
 		}
@@ -112,13 +112,13 @@ public class GameCamera : MonoBehaviour
 	private void CalculateSpeed ()
 	{
 		// Speed from displacement per step; 3.6 converts metres per second to km/h.
-		float num = 1f / Time.deltaTime;
-		float num2 = (oldPosition - player.position).magnitude * num;
-		kmh = (int)(num2 * 3.6f);
+		float stepsPerSecond = 1f / Time.deltaTime;
+		float metresPerSecond = (oldPosition - player.position).magnitude * stepsPerSecond;
+		kmh = (int)(metresPerSecond * 3.6f);
 		oldPosition = player.position;
 		// Example: minSize 18 at 120 km/h gives 36, then clamped to [minSize, maxSize].
-		size = minSize / 120f * (float)kmh + minSize;
-		size = ((size > maxSize) ? maxSize : ((!(size < minSize)) ? size : minSize));
+		size = minSize / 120f * kmh + minSize;
+		size = (size > maxSize) ? maxSize : ((size < minSize) ? minSize : size);
 		myCamera.orthographicSize = Mathf.Lerp(myCamera.orthographicSize, size, Time.deltaTime);
 	}
 	
