@@ -84,9 +84,9 @@ public class GameGiftMenu : MonoBehaviour
 	{
 		gameManager.PlayGetMoneySound();
 		gameMoney_UILabel.gameObject.SetActive(true);
-		TweenScale component = gameMoney_UILabel.GetComponent<TweenScale>();
-		component.ResetToBeginning();
-		component.Play();
+		TweenScale gameMoney_TweenScale = gameMoney_UILabel.GetComponent<TweenScale>();
+		gameMoney_TweenScale.ResetToBeginning();
+		gameMoney_TweenScale.Play();
 		gameMoney_UILabel.text = PlayerInformation.Money.ToString();
 	}
 }

@@ -40,9 +40,9 @@ public class GameItem : MonoBehaviour
 			switch (other.tag)
 			{
 			case "CarBody":
-				Car component = other.attachedRigidbody.GetComponent<Car>();
+				Car car = other.attachedRigidbody.GetComponent<Car>();
 				// Destroyed cars cannot collect, and the item stays.
-				if (!component.beDestroy)
+				if (!car.beDestroy)
 				{
 					if (gameItemType == GameItemType.Heart)
 					{
@@ -86,7 +86,7 @@ public class GameItem : MonoBehaviour
 	private void AutoDestroyObj ()
 	{
 		// Guards against the object already being destroyed before the timer fires.
-		if ((bool)gameObject)
+		if (gameObject)
 		{
 			GetComponent<Flag>().RecycleFlagUI();
 			Object.Destroy(gameObject);

@@ -41,7 +41,7 @@ public class GameItemEffect : MonoBehaviour
 
     private void Start()
     {
-        myTransform = base.transform;
+        myTransform = transform;
         // Cached but the tweens use fixed offsets 0 to 0.3, not this height or the serialized
         // float limits.
         nowFloatHeight = myTransform.localPosition.y;
