@@ -129,6 +129,6 @@ public class FreeGiftTimer : MonoBehaviour
         // The countdown reached zero at the fetch, or 10800 seconds after the stored claim if that is later.
         DateTime readyDateTime = TimeTools.StringToDateTime(PlayerInformation.theLastGotFreeGiftDateTime).AddSeconds(PlayerInformation.nextFreeGiftNeedSecond);
         PlayerInformation.SetFreeGiftTime((readyDateTime > lastGotDateTime ? readyDateTime : lastGotDateTime).AddSeconds(Mathf.Abs(leftSecond)).ToString());
-        leftSecond = 10800;
+        leftSecond = PlayerInformation.nextFreeGiftNeedSecond;
     }
 }
